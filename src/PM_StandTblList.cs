@@ -439,8 +439,8 @@ namespace ZENLEREX.Client.PM
             UpdateBrowseRowQueryCondition();
             PM_StandTblDataExist.Tables.Add(BrowseRowQueryCondition.Copy());
 
-            DataSet PM_StandTblDataExistReturn;
-            if (StaticVariable.sZENLEREXWebService.Execute(PM_StandTblDataExist, out PM_StandTblDataExistReturn))
+            DataSet PM_StandTblDataExistReturn = null;
+            if (StaticVariable.sZENLEREXWebService.Execute(PM_StandTblDataExist, ref PM_StandTblDataExistReturn))
             {
                 // A null "ReturnTable" is read as the table no longer existing on the server; the
                 // user is told to refresh and the method reports no data.
