@@ -129,7 +129,8 @@ namespace ZENLEREX.Win.Frm
 				float Height = Font.GetHeight(e.Graphics) + 6;
 				float Top = Bounds.Top;
 				PrintCells(e.Graphics, Bounds, Grid, -1, Top, Height);
-				for (Top += Height; RowIndex < Grid.RowCount && Top + Height <= Bounds.Bottom; Top += Height)
+				//每页至少打印一行，页边距再大也能打印完
+				for (Top += Height; RowIndex < Grid.RowCount && (Top + Height <= Bounds.Bottom || Top == Bounds.Top + Height); Top += Height)
 					PrintCells(e.Graphics, Bounds, Grid, RowIndex++, Top, Height);
 				e.HasMorePages = RowIndex < Grid.RowCount;
 			};
