@@ -48,9 +48,26 @@ namespace ZENLEREX.Win.Common
 		}
 
 		/// <summary>
-		/// 系统帮助(F1)：列出窗口工具栏各按钮的功能
+		/// 系统帮助：按 F1 列出窗口工具栏各按钮的功能。
+		/// Mono 的 SendKeys 把帮助按钮(SysHelpButton)发出的 {F1} 送成 P 键，所以在 Mono 下帮助按钮直接显示帮助
 		/// </summary>
-		public static void ShowHelp(Form HelpForm)
+		public static void SetHelp(Form HelpForm)
+		{
+			HelpForm.KeyDown += delegate(object sender, KeyEventArgs e)
+			{
+				if (e.KeyCode == Keys.F1)
+					ShowHelp(HelpForm);
+			};
+			ToolBar HelpToolBar = FindControl(HelpForm, "toolBarBase") as ToolBar;
+			if (HelpToolBar != null && Type.GetType("Mono.Runtime") != null)
+				HelpToolBar.ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e)
+				{
+					if ("SysHelpButton".Equals(e.Button.Tag))
+						ShowHelp(HelpForm);
+				};
+		}
+
+		private static void ShowHelp(Form HelpForm)
 		{
 			ToolBar HelpToolBar = FindControl(HelpForm, "toolBarBase") as ToolBar;
 			if (HelpToolBar == null)
@@ -60,20 +77,6 @@ namespace ZENLEREX.Win.Common
 				if (Button.Text != "")
 					HelpText += Button.Text + "：" + (Button.ToolTipText == "" ? Button.Text : Button.ToolTipText) + "\n";
 			MessageWindow.Show(HelpText, "帮助", MessageBoxButtons.OK, MessageBoxIcon.Information);
-		}
-
-		/// <summary>
-		/// Mono 的 SendKeys 把 {F1} 送成 P 键，帮助按钮(SysHelpButton)的 F1 到不了窗口：在 Mono 下由此直接显示帮助
-		/// </summary>
-		public static void HelpButtonOnMono(Form HelpForm)
-		{
-			ToolBar HelpToolBar = FindControl(HelpForm, "toolBarBase") as ToolBar;
-			if (HelpToolBar != null && Type.GetType("Mono.Runtime") != null)
-				HelpToolBar.ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e)
-				{
-					if ("SysHelpButton".Equals(e.Button.Tag))
-						ShowHelp(HelpForm);
-				};
 		}
 	}
 }

@@ -156,16 +156,9 @@ namespace ZENLEREX.Win.Frm
 
 		protected override void OnLoad(EventArgs e)
 		{
-			CommonFunction.HelpButtonOnMono(this);
-			base.OnLoad(e);
-		}
-
-		protected override void OnKeyDown(KeyEventArgs e)
-		{
 			//F1 系统帮助
-			if (e.KeyCode == Keys.F1)
-				CommonFunction.ShowHelp(this);
-			base.OnKeyDown(e);
+			CommonFunction.SetHelp(this);
+			base.OnLoad(e);
 		}
 	}
 }
