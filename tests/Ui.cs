@@ -66,8 +66,12 @@ namespace ZENLEREX.Client.PM.Tests
 
 		private void Tick()
 		{
-			Form Top = Application.OpenForms.Count > 0 ? Application.OpenForms[Application.OpenForms.Count - 1] : null;
-			if (Top == null || !Top.Visible)
+			//最上面的可见窗口：Mono 的打印预览会留下隐藏的打印进度窗口
+			Form Top = null;
+			foreach (Form Open in Application.OpenForms)
+				if (Open.Visible)
+					Top = Open;
+			if (Top == null)
 				return;
 			if (Steps.Count > 0 && Steps.Peek().Key.IsInstanceOfType(Top))
 			{
