@@ -159,7 +159,7 @@ namespace ZENLEREX.WebService
 		}
 
 		/// <summary>
-		/// 交叉表：列为列项目的值，行为行项目的值（没有行项目时为一行空代码）
+		/// 交叉表：列为列项目的值，行为行项目的值（没有行项目时为一行空代码；行项目已没有值时没有行）
 		/// </summary>
 		private void DataQuery(DataRow Table, DataSet OutDataSet)
 		{
@@ -177,7 +177,7 @@ namespace ZENLEREX.WebService
 			if (Table["VxItemCode"].ToString() == "")
 				ReturnTable.Rows.Add("", "");
 			else
-				foreach (DataRow Value in ItemValues(Table["VxItemCode"].ToString()))
+				foreach (DataRow Value in Rows("ItemValue", "ItemCode", Table["VxItemCode"].ToString()))
 					ReturnTable.Rows.Add(Value["ValueCode"], Value["ValueName"]);
 			foreach (DataRow Data in Rows("PM_StandTblData", "StandTblCode", Table["StandTblCode"].ToString()))
 				foreach (DataRow Row in ReturnTable.Rows)
