@@ -416,10 +416,10 @@ namespace ZENLEREX.Client.PM
                 this.gridQuery1.AddColumns(OutDataSet.Tables["HxOutDataTable"]);
                 this.gridQuery1.GridDataSource = OutDataSet.Tables["ReturnTable"];
 
-                // The row-0 check relies on ReturnTable having at least one row; an empty result
-                // throws here. When the first item code is blank, row 0's name is cleared and the
+                // The row-0 check runs only when ReturnTable holds a row; an empty result labels
+                // the captions. When the first item code is blank, row 0's name is cleared and the
                 // ResultOutDataTable name goes into row 1 instead of row 0.
-                if (OutDataSet.Tables["ReturnTable"].Rows[0]["VxItemCode"].ToString() == "")
+                if (OutDataSet.Tables["ReturnTable"].Rows.Count > 0 && OutDataSet.Tables["ReturnTable"].Rows[0]["VxItemCode"].ToString() == "")
                 {
                     gridQuery1[0, "VxItemName"] = "";
                     gridQuery1[1, "VxItemName"] = OutDataSet.Tables["ResultOutDataTable"].Rows[0]["ItemName"].ToString().Trim(); ;

@@ -3,6 +3,8 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using ZENLEREX.Win.Common;
+using ZENLEREX.WebService;
 
 namespace ZENLEREX.Client.PM.Tests
 {
@@ -108,6 +110,29 @@ namespace ZENLEREX.Client.PM.Tests
 					Data.Close();
 				});
 				Ui.Click(List, "DataButton");
+			}
+		}
+
+		[Fact]
+		public void ARowItemWithoutValuesGivesNoRowsAndTheItemNameInTheHeader()
+		{
+			using (Ui ui = new Ui())
+			{
+				//行项目的值在本模块之外维护，已全部删除
+				string DataFile = Path.GetTempFileName();
+				File.WriteAllText(DataFile, "<Store><PM_StandTbl><StandTblCode>T3</StandTblCode><StandTblName>长度</StandTblName><HxItemCode>GG</HxItemCode><VxItemCode>ZZ</VxItemCode><ItemName>毫米</ItemName></PM_StandTbl>"
+					+ "<ItemValue><ItemCode>GG</ItemCode><ValueCode>S</ValueCode><ValueName>小号</ValueName></ItemValue></Store>");
+				StaticVariable.sZENLEREXWebService = new ZENLEREXWebService(DataFile);
+				PM_StandTblList List = ui.OpenList();
+				Ui.Grid(List).Row = 1;
+				ui.Expect<PM_StandTblData>(delegate(PM_StandTblData Data)
+				{
+					Assert.Equal(1, Ui.Grid(Data).Rows.Count);
+					Assert.Equal("毫米", Ui.Grid(Data)[0, "VxItemName"]);
+					Data.Close();
+				});
+				Ui.Click(List, "DataButton");
+				File.Delete(DataFile);
 			}
 		}
 	}
