@@ -422,10 +422,10 @@ namespace ZENLEREX.Client.PM
                 if (OutDataSet.Tables["ReturnTable"].Rows.Count > 0 && OutDataSet.Tables["ReturnTable"].Rows[0]["VxItemCode"].ToString() == "")
                 {
                     gridQuery1[0, "VxItemName"] = "";
-                    gridQuery1[1, "VxItemName"] = OutDataSet.Tables["ResultOutDataTable"].Rows[0]["ItemName"].ToString().Trim(); ;
+                    gridQuery1[1, "VxItemName"] = OutDataSet.Tables["ResultOutDataTable"].Rows[0]["ItemName"].ToString().Trim();
                 }
                 else
-                    gridQuery1[0, "VxItemName"] = OutDataSet.Tables["ResultOutDataTable"].Rows[0]["ItemName"].ToString().Trim(); ;
+                    gridQuery1[0, "VxItemName"] = OutDataSet.Tables["ResultOutDataTable"].Rows[0]["ItemName"].ToString().Trim();
 
                 // FindControl is given the condition code and name as control names, so the form
                 // must hold controls with exactly these names or the .Text assignment fails.
