@@ -377,7 +377,7 @@ namespace ZENLEREX.Client.PM
             InputControlsStylesCode = "PM_StandTblData";
 
             //界面通用控件初始化
-            this.CommonlyInputInitialize(InputControlsStylesCode, 0);
+            this.CommonlyInputInitialize(InputControlsStylesCode, RecordOperationStyle.插入);
 
             QueryOperation();
         }

@@ -209,7 +209,7 @@ namespace ZENLEREX.Client.PM
 		{				
 			PM_StandTblEdit frmBrowse = new PM_StandTblEdit();
             frmBrowse.QueryData = QueryReturnTable;
-			frmBrowse.OperationState = 0; 
+			frmBrowse.OperationState = RecordOperationStyle.插入; 
 			frmBrowse.ShowDialog();
 		}
 
@@ -224,9 +224,9 @@ namespace ZENLEREX.Client.PM
 			if (((gridQuery1.Rows.Count == gridQuery1.Rows.Fixed) || (gridQuery1.Row == gridQuery1.Rows.Fixed -1)))	 
 				return;
 
-            // Edit mode (1) is refused once the table holds data; copy (0) and browse (2) go ahead
+            // Edit mode is refused once the table holds data; copy and browse go ahead
             // regardless.
-            if (OperationState == 1 && IsDataExist())
+            if (OperationState == RecordOperationStyle.修改 && IsDataExist())
             {
                 MessageWindow.Show("此标准表已经设置数据,不能修改。请先删除全部数据！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);				
                 
@@ -272,7 +272,7 @@ namespace ZENLEREX.Client.PM
 		}
 		private void gridBaseSetQuery_DoubleClick(object sender, System.EventArgs e)
 		{
-			BrowseRowOperation(2,false);
+			BrowseRowOperation(RecordOperationStyle.浏览,false);
 		}
 
 		private void BaseSettoolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
@@ -289,18 +289,18 @@ namespace ZENLEREX.Client.PM
 			switch (e.Button.Tag.ToString())
 			{
                 case "CopyButton":
-                    // Copy opens the editor in add mode (0) prefilled from the current row, which
+                    // Copy opens the editor in add mode prefilled from the current row, which
                     // is why it needs a selected row while Add does not.
-                    BrowseRowOperation(0, true);
+                    BrowseRowOperation(RecordOperationStyle.插入, true);
                     break;
 				case "AddButton":
 					AddRowOperation();
 					break;
 				case "UpdateButton":
-					BrowseRowOperation(1,false);
+					BrowseRowOperation(RecordOperationStyle.修改,false);
 					break;
 				case "BrowseButton":
-					BrowseRowOperation(2,false);    
+					BrowseRowOperation(RecordOperationStyle.浏览,false);    
 					break;
 				case "DelButton":
                     DeleteButtonOperation();
@@ -346,7 +346,7 @@ namespace ZENLEREX.Client.PM
                         if (!SecurityOperation(sender, UpdateButton.Tag.ToString()))
                             return;
 
-                        BrowseRowOperation(1, false);
+                        BrowseRowOperation(RecordOperationStyle.修改, false);
                     }
                     break;
 				case Keys.C:
@@ -356,7 +356,7 @@ namespace ZENLEREX.Client.PM
                         if (!SecurityOperation(sender, CopyButton.Tag.ToString()))
                             return;
 
-						BrowseRowOperation(0,true);
+						BrowseRowOperation(RecordOperationStyle.插入,true);
 					}
 					break;
                 case Keys.F1:
